@@ -538,7 +538,7 @@ public class Controll : MonoBehaviour
 
         StartCoroutine(ShowText(2f, "Looking into the camera, you say, 'I'm sorry.'"));
 
-        StartCoroutine(ShowText(2f, "'I'm sorry.'", "'I'm sorry'", "italic"));
+        StartCoroutine(ShowText(2f, "'I'm sorry.'", "'I'm sorry.'", "italic"));
 
         StartCoroutine(ShowText(2f, "The ball rolls further away from you, sending you a final farewell."));
         StartCoroutine(ChangeVisibility(0f, 0.5f, 0));
