@@ -25,6 +25,7 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
             copy.transform.position = original.transform.position;
+            //The copy has its own Transform, the first component
             foreach (Component component in original.components.Skip(1))
                 copy.components.Add(component.CopyTo(copy));
             foreach (Transform child in original.transform)
