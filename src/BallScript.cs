@@ -27,6 +27,10 @@ public class BallScript : MonoBehaviour
                 time = 0;
             }
         }
+        else
+        {
+            time = 0;
+        }
 
         speed = this.gameObject.GetComponent<Rigidbody>().velocity.magnitude;
 

@@ -198,6 +198,14 @@ public class GameTests
         Assert.Equal(3, Time.time - left, 1);
         Assert.Equal((10f, -25f), (scene.ball.transform.position.y, scene.ball.transform.position.z));
         Assert.Equal(0, scene.ball.GetComponent<Rigidbody>().velocity.magnitude);
+        scene.ball.transform.position = new Vector3(60, 5, -25);
+        RunUntil(() => Time.time - left > 5);
+        scene.ball.transform.position = new Vector3(0, 5, -25);
+        Frame();
+        scene.ball.transform.position = new Vector3(60, 5, -25);
+        left = Time.time;
+        RunUntil(() => scene.ball.transform.position.x == 0);
+        Assert.Equal(3, Time.time - left, 1);
         scene.ball.transform.position = new Vector3(5, -1, -25);
         Frame();
         Assert.Equal((0f, 10f), (scene.ball.transform.position.x, scene.ball.transform.position.y));
