@@ -54,7 +54,7 @@ public class Controll : MonoBehaviour
     [SerializeField]
     //Char to spot which gate detected goal
     private char whichEnding;
-    bool pokijDoTegoWracalemXD;
+    bool endingStarted;
     //Language flag
     private bool english;
     #endregion
@@ -662,7 +662,7 @@ public class Controll : MonoBehaviour
                 EndingS_Polish();
 
             whichEnding = ' ';
-            pokijDoTegoWracalemXD = true;
+            endingStarted = true;
         }
         if (whichEnding == 'P')
         {
@@ -677,7 +677,7 @@ public class Controll : MonoBehaviour
             StartCoroutine(CloseGame(4));
 
             whichEnding = ' ';
-            pokijDoTegoWracalemXD = true;
+            endingStarted = true;
         }
     }
     //EQ activation
@@ -764,13 +764,13 @@ public class Controll : MonoBehaviour
     {
 
         timeOfSection += time;
-        int ItsMyFirstTimeForMiddle;
+        int i;
         yield return new WaitForSeconds(timeOfSection);
-        for (ItsMyFirstTimeForMiddle = 0; ItsMyFirstTimeForMiddle < 2; ItsMyFirstTimeForMiddle++)
+        for (i = 0; i < 2; i++)
         {
 
             GameObject spawnedMovableObject =
-            Instantiate(prefab, new Vector3(-45 + 9 * (5 + ItsMyFirstTimeForMiddle), 7.7f, 19), Quaternion.identity, parent);
+            Instantiate(prefab, new Vector3(-45 + 9 * (5 + i), 7.7f, 19), Quaternion.identity, parent);
             scriptInPrefab = spawnedMovableObject.GetComponent<Floating>();
 
             spawnedMovableObject.gameObject.GetComponent<Renderer>().material.color = Color.green;
@@ -778,7 +778,7 @@ public class Controll : MonoBehaviour
             scriptInPrefab.GetComponent<Floating>().delta = Random.Range(-1f, 1f);
             scriptInPrefab.GetComponent<Floating>().active = true;
             spawnedObjects.Add(spawnedMovableObject);
-            placementOfObject.Add(new Vector2(5 + ItsMyFirstTimeForMiddle, 2));
+            placementOfObject.Add(new Vector2(5 + i, 2));
         }
         SoundManager.Instance.PlaySFX("Crystal");
     }
@@ -804,7 +804,7 @@ public class Controll : MonoBehaviour
         int saved = 0;
 
         Debug.Log("Uwaga: " + parent.childCount + parent.GetChild(parent.childCount - 1 - saved) + parent.GetChild(parent.childCount - 1 - saved).gameObject.GetComponent<Floating>().fadeFlag.ToString());
-        if (!pokijDoTegoWracalemXD)
+        if (!endingStarted)
             while (parent.GetChild(parent.childCount - 1 - saved).gameObject.GetComponent<Floating>().fadeFlag == false)
                 saved++;
 
