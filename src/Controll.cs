@@ -614,7 +614,7 @@ public class Controll : MonoBehaviour
 
     void Update()
     {
-        if (ending.gameObject.transform.position.y > 27)
+        if (ending.gameObject.transform.position.y > maxDown)
         {
             ending.gameObject.transform.position = new Vector3(ending.gameObject.transform.position.x, ending.gameObject.transform.position.y - goingDown * Time.deltaTime, ending.gameObject.transform.position.z);
         }
