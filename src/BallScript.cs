@@ -51,6 +51,6 @@ public class BallScript : MonoBehaviour
     }
     void Teleport(){
         transform.position = new Vector3(0, 10, -25);
-        Rb.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+        Rb.velocity = new Vector3(0, 0, 0);
     }
 }

@@ -775,8 +775,8 @@ public class Controll : MonoBehaviour
 
             spawnedMovableObject.gameObject.GetComponent<Renderer>().material.color = Color.green;
             spawnedMovableObject.GetComponentInChildren<Light>().color = Color.green;
-            scriptInPrefab.GetComponent<Floating>().delta = Random.Range(-1f, 1f);
-            scriptInPrefab.GetComponent<Floating>().active = true;
+            scriptInPrefab.delta = Random.Range(-1f, 1f);
+            scriptInPrefab.active = true;
             spawnedObjects.Add(spawnedMovableObject);
             placementOfObject.Add(new Vector2(5 + i, 2));
         }
@@ -847,8 +847,8 @@ public class Controll : MonoBehaviour
         GameObject spawnedMovableObject =
         Instantiate(prefab, new Vector3(-45 + 9 * xtable, 5 + 1.35f * yztable, 15 + 2 * yztable), Quaternion.identity, parent);
         scriptInPrefab = spawnedMovableObject.GetComponent<Floating>();
-        scriptInPrefab.GetComponent<Floating>().delta = Random.Range(-1f, 1f);
-        scriptInPrefab.GetComponent<Floating>().active = true;
+        scriptInPrefab.delta = Random.Range(-1f, 1f);
+        scriptInPrefab.active = true;
         spawnedObjects.Add(spawnedMovableObject);
     }
     //Spawn left Section
@@ -858,8 +858,8 @@ public class Controll : MonoBehaviour
         GameObject spawnedMovableObject =
         Instantiate(prefab, new Vector3(-45 + 9 * xtable, 5.2f + 1.35f * yztable, -64.6f - 2 * yztable), Quaternion.identity, parent);
         scriptInPrefab = spawnedMovableObject.GetComponent<Floating>();
-        scriptInPrefab.GetComponent<Floating>().delta = Random.Range(-1f, 1f);
-        scriptInPrefab.GetComponent<Floating>().active = true;
+        scriptInPrefab.delta = Random.Range(-1f, 1f);
+        scriptInPrefab.active = true;
         spawnedObjects.Add(spawnedMovableObject);
     }
     //Random position generator
